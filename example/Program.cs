@@ -36,8 +36,11 @@ foreach (var no in new[] { "TR-001", "TR-002" })
     transmittal.Description = "Issue of " + no;
     transmittal.Save();
     transmittals.Add(transmittal);
-    Console.WriteLine($"   #{transmittal.ID} {no}: created by {transmittal.Entity.CreationUserID} at {transmittal.Entity.CreationDate}, modified by {transmittal.LastModifiedUserID} at {transmittal.LastModifiedDate}");
+    Console.WriteLine($"   #{transmittal.ID} {no}: created by {transmittal.Entity.CreationUserID} at {transmittal.Entity.CreationDate:HH:mm:ss.fff}, modified by {transmittal.LastModifiedUserID} at {transmittal.LastModifiedDate:HH:mm:ss.fff}");
 }
+transmittals[0].Description = "Reissue of TR-001";
+transmittals[0].Save();
+Console.WriteLine($"   saved TR-001 again: created at {transmittals[0].Entity.CreationDate:HH:mm:ss.fff}, modified at {transmittals[0].LastModifiedDate:HH:mm:ss.fff}");
 
 Console.WriteLine("2. Register engineering documents");
 var documents = new[]
@@ -64,7 +67,7 @@ foreach (var (disciplineId, disciplineName, documentNo, transmittal, purposeId, 
     document.CheckDocNumber = true;
     document.CheckDocTitle = true;
     document.Save();
-    Console.WriteLine($"   #{document.ID} {documentNo}: created by {document.CreationUserID}, modified at {document.LastModifiedDate}");
+    Console.WriteLine($"   #{document.ID} {documentNo}: created by {document.CreationUserID}, modified at {document.LastModifiedDate:HH:mm:ss.fff}");
 }
 
 Console.WriteLine("3. List a project's transmittals");
