@@ -166,6 +166,13 @@ public class JobTests
         NewDocument(project, 1, "D-6", transmittal.ID);
         var info = new EngineeringManager().GetEngineeringDocuments(project, null).Single().TransmittalInfo;
         Assert.Equal(("T-6", transmittal.ID), (info.Value.TransmittalNo, info.ID.Value.Value));
+        // A document without a transmittal has no ID to follow; relinking one moves its TransmittalID.
+        Assert.Null(NewDocument(project, 2, "D-6b").TransmittalInfo.ID.Value);
+        var other = NewTransmittal("T-6b");
+        var listed = new EngineeringManager().GetEngineeringDocuments(project, 1).Single();
+        listed.TransmittalInfo.ID.Value = other.ID;
+        Assert.Empty(listed.Save());
+        Assert.Equal(other.ID, new EngineeringManager().GetEngineeringDocuments(project, 1).Single().TransmittalID);
     }
 
     [Fact]

@@ -67,10 +67,9 @@ namespace Cyrovio.Engineering.BusinessLayer
                 // by this handler.
                 if (transmittal == null)
                 {
-                    // The reference reads and writes the ID through the linked transmittal, not
-                    // through TransmittalID, so it depends on TTransmittal being loaded when it is
-                    // used.
-                    Ref<int?> rid = new Ref<int?>(() => Entity.TTransmittal.ID, a => Entity.TTransmittal.ID = a.Value);
+                    // The reference reads and writes the document's TransmittalID, so it works with
+                    // no transmittal linked and relinking never touches a transmittal's own key.
+                    Ref<int?> rid = new Ref<int?>(() => Entity.TransmittalID, a => Entity.TransmittalID = a);
                     transmittal = new RelationHandler<Transmittal>(rid, Transmittal.Make(Context, Entity.TTransmittal));
                 }
 
