@@ -33,10 +33,10 @@ namespace Cyrovio.Engineering.BusinessLayer
             if (entity == null) return null;
 
 
-            var _ = new Transmittal(context, entity, entityProp);
-            if (_.Entity == null) return null;
+            var result = new Transmittal(context, entity, entityProp);
+            if (result.Entity == null) return null;
 
-            return _;
+            return result;
         }
 
         #endregion
