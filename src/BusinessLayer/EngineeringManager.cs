@@ -39,15 +39,13 @@ namespace Cyrovio.Engineering.BusinessLayer
         {
             // Lists only transmittals having at least one document of the project; one with no
             // documents never appears.
-            var result = Context.TTransmittals.Where(x => x.TEngineeringDocuments.Any(d => d.ProjectID == projectId)).ToList().Select(a => Transmittal.Make(Context, a)).ToList();
-            return result;
+            return Context.TTransmittals.Where(x => x.TEngineeringDocuments.Any(d => d.ProjectID == projectId)).ToList().Select(a => Transmittal.Make(Context, a)).ToList();
         }
 
         public List<EngineeringDocument> GetEngineeringDocuments(Guid projectId, int? disciplineId)
         {
             // A null disciplineId lists every discipline of the project.
-            var result = Context.TEngineeringDocuments.Where(x => x.ProjectID == projectId && (!disciplineId.HasValue || x.DisciplineID == disciplineId)).ToList().Select(a => EngineeringDocument.Make(Context, a)).ToList();
-            return result;
+            return Context.TEngineeringDocuments.Where(x => x.ProjectID == projectId && (!disciplineId.HasValue || x.DisciplineID == disciplineId)).ToList().Select(a => EngineeringDocument.Make(Context, a)).ToList();
         }
 
         public List<Document> GetDocuments(int projId, int disciplineId)
@@ -58,7 +56,7 @@ namespace Cyrovio.Engineering.BusinessLayer
             return Context.VEngineeringDocuments.Where(d => d.ProjId == projId && d.DisciplineId == disciplineId).ToList().Select(a => new Document()
             {
                 Id = a.Id,
-                ProjId = a.ProjId ?? a.ProjId.Value,
+                ProjId = a.ProjId.Value,
                 ProjectId = a.ProjectId,
                 DocShortName = a.DocShortName,
                 DocTitle = a.DocTitle,
